@@ -6,6 +6,7 @@ public partial class FXCreator : MonoBehaviour {
 	private bool canCreateCloud;
 	private float cloudCreationDelay;
 	private float cloudFxCreationChance = 0.3f;	
+	public GameObject[] cloudFX;
 	
 	
 	IEnumerator Start (){

@@ -4,6 +4,7 @@ public partial class InputManager : MonoBehaviour
 {
 	public static RaycastHit masterHitInfo;
 	public static Ray masterRay;
+	public static GameObject masterObjectTapped;
 
 
 

@@ -17,6 +17,21 @@ public partial class MenuLevelLock : MonoBehaviour {
 	public int levelReached13;
 	public int levelReached14;
 	public int levelReached15;
+	public GameObject level2Unlocked;
+	public GameObject level3Unlocked;
+	public GameObject level4Unlocked;
+	public GameObject level5Unlocked;
+	public GameObject level6Unlocked;
+	public GameObject level7Unlocked;
+	public GameObject level8Unlocked;
+	public GameObject level9Unlocked;
+	public GameObject level10Unlocked;
+	public GameObject level11Unlocked;
+	public GameObject level12Unlocked;
+	public GameObject level13Unlocked;
+	public GameObject level14Unlocked;
+	public GameObject level15Unlocked;
+	public GameObject level16Unlocked;
 
 	/// <summary>
 	/// Each SavedLevelN is read once here. A missing key reads as 0, which keeps the following

@@ -19,6 +19,9 @@ public partial class winPlane : MonoBehaviour {
 	private Ray ray;
 	private bool animateOnce;
 	public AudioClip boomFx;
+	public GameObject holder, xpBar, goldBadge, scanLine, nextButton, reloadButton, rankIcon, particleFx;
+	public GameObject battleDuration, unitDestroyedText, unitLostText, baseConqueredText, baseLostText, successfullRetreatText;
+	public GameObject winLoseText, experienceGainedText, moneyCollectedText, experienceIntText, currentRankText;
 
 	void Start () {
 		isActiveToSlideIn = false;

@@ -38,6 +38,8 @@ public partial class baseManager : MonoBehaviour {
 	public Material[] capturedBaseMeterial;
 	public Material[] enemyBaseMeterial;
 	public Material[] outlanderBaseMeterial;
+	public GameObject selectedUnitBubble, selectedUnitCounter, populationCounter, troops;
+	public GameObject[] pathsToNodesInReach;
 	
 	
 	void Awake () {

@@ -3,6 +3,7 @@ using UnityEngine;
 public partial class endlessManager : MonoBehaviour
 {
 	public static int remainingWave;
+	public GameObject enemyAI, wave3dText;
 			
 	void Start () {
 		remainingWave = enemyAI.GetComponent<enemyMastermind>().numberOfWaves;

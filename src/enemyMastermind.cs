@@ -19,6 +19,13 @@ public partial class enemyMastermind : MonoBehaviour {
     public int                  numberOfWaves = 1;
     public int[]                 wavesPower;
     public bool[]                wavesSendFlag;
+    public GameObject            sirenPlane, waveCircle, troops;
+    public GameObject[]          totalBasesInTheScene;
+    public List <GameObject>     totalNeutralBase = new List<GameObject>();
+    public List <GameObject>     totalEnemyBase = new List<GameObject>();
+    public List <GameObject>     totalOutlanderBase = new List<GameObject>();
+    public List <GameObject>     totalPlayerBase = new List<GameObject>();
+    private GameObject           choosedBaseForAction, destinationBaseToSalute;
 
     //---New Wave Edited Areas
     private int                  totalUnitInAllBases;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public partial class followTarget : MonoBehaviour {
+	public Vector3 offset;
+	public GameObject targetToFollow;
 	
 	public followTarget()
 	{

@@ -11,6 +11,8 @@ public partial class gameManager : MonoBehaviour {
 	public static bool GameIsFinished, enemyLost, outlanderLost, isCampaign;
 	private bool canMonitor;
 	public static string winOrLose;
+	public GameObject GUIClockText;
+	private GameObject[] basesInTheScene;
 
 	public float checkPeriod = 1;
 

@@ -9,6 +9,8 @@ public partial class globalTextMeshManager : MonoBehaviour {
 
 	private float lifetime = 4f;
 
+	private Vector3 startingPoint;
+
 	// Use this for initialization
 	IEnumerator Start () {
 		init ();

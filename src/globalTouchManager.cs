@@ -7,6 +7,10 @@ public partial class globalTouchManager : MonoBehaviour {
 	public static bool tapEnabled;
 	private RaycastHit hitInfo;
 	private Ray ray;
+	public static GameObject objectTapped, selectedBase;
+	public GameObject selectionCircle;
+	private GameObject selectionCircleTarget;
+	private GameObject[] baseObjects;
 
 	void Awake()
 	{
@@ -99,7 +103,7 @@ public partial class globalTouchManager : MonoBehaviour {
 				}		
 			}
 			else
-			if(objectTapped.tag == "Base" && objectTapped.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.player && selectedBase != null && selectedBase.GetComponent<baseManager>().baseAppliance == baseManager.baseType.ground && selectedBase.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.captured && selectedBase != objectTapped )
+			if(objectTapped.tag == "Base" && objectTapped.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.neutral && selectedBase != null && selectedBase.GetComponent<baseManager>().baseAppliance == baseManager.baseType.ground && selectedBase.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.captured && selectedBase != objectTapped )
 			{
 				if(sceneGraph.checkPathBetweenBases(objectTapped,selectedBase) )
 				{
@@ -154,7 +158,7 @@ public partial class globalTouchManager : MonoBehaviour {
 				deactiveSelection();
 			}
 			else
-			if(objectTapped.tag == "Base" && objectTapped.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.player && selectedBase != null && selectedBase.GetComponent<baseManager>().baseAppliance == baseManager.baseType.aerial  && selectedBase.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.captured && selectedBase != objectTapped )
+			if(objectTapped.tag == "Base" && objectTapped.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.neutral && selectedBase != null && selectedBase.GetComponent<baseManager>().baseAppliance == baseManager.baseType.aerial  && selectedBase.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.captured && selectedBase != objectTapped )
 			{				
 				selectedBase.GetComponent<baseManager>().canCreateTroops = true;
 				yield return new WaitForSeconds(0.02f);

@@ -7,6 +7,7 @@ public partial class hudManagaer : MonoBehaviour
 	private bool shouldStop;
 	public Texture2D[] soundBtnTextures;
 	public static bool soundEnable = true;
+	public GameObject pausePlane, soundButton, pauseHolder;
 	
 	enum Page {
 		PLAY,
@@ -17,6 +18,7 @@ public partial class hudManagaer : MonoBehaviour
 	
 	private RaycastHit hitInfo;
 	private Ray ray;
+	private GameObject objectHit;
 
 	
 	void Awake (){

@@ -6,6 +6,7 @@ public partial class levelmenu : MonoBehaviour {
 
 	private int leveltoload;
 	private string leveltoRELOAD;
+	public GameObject pausemenu;
 
 
 	void Start() {

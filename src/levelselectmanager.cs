@@ -9,6 +9,8 @@ public partial class levelselectmanager : MonoBehaviour {
 	public AudioClip menuTapSfx;
 	public Slider LoadingBar;
 	public Text progressText;
+	public GameObject LevelSlider;
+	private GameObject objectTapped;
 
 	// Use this for initialization
 	void Awake () {

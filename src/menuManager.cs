@@ -7,6 +7,7 @@ using UnityEngine.SceneManagement;
 public partial class menuManager : MonoBehaviour 
 {
     public AudioClip menuTapSfx;
+    private GameObject objectTapped;
 
     void Awake() 
     {

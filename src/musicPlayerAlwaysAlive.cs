@@ -4,6 +4,7 @@ using UnityEngine;
 public partial class musicPlayerAlwaysAlive : MonoBehaviour 
 {
     public static bool initFirstInstance    = false;
+    public GameObject musicPlayerObject;
 
     void Awake () 
     {

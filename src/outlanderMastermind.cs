@@ -407,6 +407,32 @@ public partial class outlanderMastermind : MonoBehaviour
 
 	public bool outlanderIsInTheScene;
 
+	public GameObject troops;
+
+	public GameObject[] totalBasesInTheScene;
+
+	public List<GameObject> totalNeutralBase = new List<GameObject>();
+
+	public List<GameObject> totalEnemyBase = new List<GameObject>();
+
+	public List<GameObject> totalOutlanderBase = new List<GameObject>();
+
+	public List<GameObject> totalPlayerBase = new List<GameObject>();
+
+	private GameObject choosedBaseForAction;
+
+	private GameObject destinationBaseToSalute;
+
+	private List<GameObject> choosedBaseForActionsNeighbours = new List<GameObject>();
+
+	private List<GameObject> neutralNeighbours = new List<GameObject>();
+
+	private List<GameObject> playerNeighbours = new List<GameObject>();
+
+	private List<GameObject> enemyNeighbours = new List<GameObject>();
+
+	private List<GameObject> outlanderNeighbours = new List<GameObject>();
+
 	private int[] choosedBaseForActionsNeighboursNodeID;
 
 	private List<int> choosedBaseForActionsNeighboursPopulation = new List<int>();

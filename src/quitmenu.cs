@@ -6,6 +6,7 @@ public partial class quitmenu : MonoBehaviour {
 
 
 	public AudioClip menuTapSfx;
+	private GameObject objectTapped;
 
 
 	/// <summary>

@@ -5,6 +5,8 @@ using System.Collections;
 
 public partial class sceneGraph : MonoBehaviour 
 {
+    public static GameObject[] basesInTheScene;
+
     void Awake()
     {
         // Cached once in Awake, so bases created later are not seen by the lookups below.

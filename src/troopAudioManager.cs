@@ -17,7 +17,7 @@ public class troopAudioManager : MonoBehaviour
 
     void Start () 
     {
-        if(gameObject.GetComponent<troopMover>().troopAlliance == troopMover.allianceType.enemy)
+        if(gameObject.GetComponent<troopMover>().troopAlliance == troopMover.troopSide.enemy)
         {
             // Enemies taunt about 35% of the time. Otherwise they play a looping engine sound for
             // their troop type at full volume.

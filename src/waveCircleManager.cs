@@ -6,6 +6,7 @@ using System.Collections;
 public partial class waveCircleManager : MonoBehaviour 
 {
     bool runUpdate;
+    public GameObject target;
 
     IEnumerator Start () 
     {

@@ -3,6 +3,7 @@ using System.Collections;
 
 public partial class xpBarScaler : MonoBehaviour {
 	public float xp;
+	public GameObject arrowObject;
 	private bool fetchPrefs;
 
 	void Start () {

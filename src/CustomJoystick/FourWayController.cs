@@ -5,6 +5,7 @@ namespace CustomJoystick
 	public partial class FourWayController : MonoBehaviour
 	{
 		private Transform _mainCameraTransform;
+		private Vector3[] directionalVectors;
 
 		public FourWayController ()
 		{

@@ -9,6 +9,8 @@ namespace Examples.Scenes.TouchpadCamera
 
         private Transform _transformCache;
         private float _range;
+        private Vector3 _rotateAround;
+        private Quaternion _minQuaternion, _maxQuaternion;
         
         private void Awake()
         {

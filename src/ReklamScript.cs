@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ReklamScript : MonoBehaviour {
+	
+	public static void InsterstitialGoster () {
+	}
+}
