@@ -40,6 +40,7 @@ namespace UnityEngine
             return (T)map[original];
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object => Host.objects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (obj) Host.destroyQueue.Add((obj, Time.exactTime + t)); }
         public static void DontDestroyOnLoad(Object target) { ((target as GameObject) ?? ((Component)target).gameObject).keepOnLoad = true; }
@@ -118,6 +119,12 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
+
+        // Calls the method, private ones too, on every script of the object.
+        public void SendMessage(string methodName)
+        {
+            foreach (MonoBehaviour b in gameObject.components.OfType<MonoBehaviour>().ToList()) Host.Call(b, methodName);
+        }
     }
 
     public class Behaviour : Component
