@@ -205,6 +205,34 @@ public class BattleTests
     }
 
     [Fact]
+    public void EnemySendsEachWaveOnceAfterItsSleep()
+    {
+        Host.Reset();
+        gameManager.GameIsFinished = gameManager.enemyLost = false;
+        Host.Build(() =>
+        {
+            var mind = new GameObject("enemy").AddComponent<enemyMastermind>();
+            mind.troops = Host.Prefab("troop");
+            mind.troops.tag = "Troop";
+            mind.troops.AddComponent<troopMover>();
+            mind.sirenPlane = Host.Prefab("siren");
+            mind.waveCircle = Host.Prefab("circle");
+            mind.waveCircle.AddComponent<waveCircleManager>();
+            mind.useNewWave = true;
+            mind.newWaveStartSleep = 30;
+            mind.waveSendCooldownDelay = 5;
+            mind.wavesPower = new[] { 3, 4 };
+            mind.wavesSendFlag = new bool[2];
+            Level.Base("enemy", baseManager.baseSide.enemy, baseManager.baseType.ground, 1, Vector3.zero, 0, 5, mind.troops);
+        });
+        Assert.DoesNotContain("Send a Wave!", Play.Output(() => Host.Run(29f)));
+        string said = Play.Output(() => Host.Run(30f));
+        Assert.Equal(1, Play.Count(said, "created backup enemy plane ID: 0"));
+        Assert.Equal(1, Play.Count(said, "created backup enemy plane ID: 1"));
+        Assert.Equal(2, Play.Count(said, "created backup enemy plane"));
+    }
+
+    [Fact]
     public void EndlessLevelSendsAWaveAfterItsSleepAndCountsTheWavesDown()
     {
         Play.Open("endless-01");

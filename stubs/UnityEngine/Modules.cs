@@ -73,7 +73,6 @@ namespace UnityEngine
         public bool loop, ignoreListenerVolume;
         public bool isPlaying => loop && endsAt == double.PositiveInfinity || Time.exactTime < endsAt;
         public void Play() { endsAt = clip == null ? double.NegativeInfinity : loop ? double.PositiveInfinity : Time.exactTime + clip.length; }
-        public void Stop() { endsAt = double.NegativeInfinity; }
         public void PlayOneShot(AudioClip shot) { if (shot != null) endsAt = Math.Max(endsAt, Time.exactTime + shot.length); }
     }
 
