@@ -86,7 +86,7 @@ namespace UnityEngine
             Wake();
             foreach (MonoBehaviour b in Live().Where(b => !b.started).ToList())
             {
-                if (!Alive(b) || b.started) continue;
+                if (!Alive(b)) continue;
                 b.started = true;
                 if (Call(b, "Start") is IEnumerator routine) b.StartCoroutine(routine);
             }
@@ -94,7 +94,7 @@ namespace UnityEngine
             Triggers();
             Send("Update");
             foreach (Coroutine c in coroutines.ToList())
-                if (!c.done && Alive(c.owner) && c.Ready) c.Step();
+                if (!c.done && c.owner && c.owner.gameObject.activeInHierarchy && c.Ready) c.Step();
             coroutines.RemoveAll(c => c.done || !c.owner || !c.owner.gameObject.activeInHierarchy);
             Send("LateUpdate");
             foreach (var entry in destroyQueue.Where(e => e.due <= Time.exactTime + 1e-6).ToList())
