@@ -75,7 +75,7 @@ public static class Level
         BuildHud();
         BuildWinPlane();
 
-        Look(Make("nowLoading", null, Vector3.zero, new Vector3(22, 0.1f, 13)), "loading");
+        Look(Make("nowLoading", null, Vector3.zero, new Vector3(22, 0.1f, 13)), "loading").AddComponent<nowLoading>();
         var cloud = Host.Prefab("cloud");
         Look(cloud, "cloud").AddComponent<CloudMover>();
         Make("FXCreator", null, Vector3.zero, Vector3.one).AddComponent<FXCreator>().cloudFX = new[] { cloud };

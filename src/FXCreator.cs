@@ -11,7 +11,7 @@ public partial class FXCreator : MonoBehaviour {
 	
 	IEnumerator Start (){
 		// Clouds start only when the roll is at or under 0.3, so about 30% of scenes have them.
-		if(Random.value > cloudFxCreationChance){
+		if(Random.value <= cloudFxCreationChance){
 			canCreateCloud = false;
 			// Int ranges leave out the top bound: the first cloud comes 5 to 19 seconds in, and
 			// later ones every 36 to 70.8 seconds.

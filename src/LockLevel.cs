@@ -11,9 +11,6 @@ public class LockLevel : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        // Every Start erases all saved PlayerPrefs, so the HasKey check below never finds an
-        // existing key.
-        PlayerPrefs.DeleteAll();
         LockLevels();
 
 	}

@@ -26,10 +26,11 @@ public class ThidPersonExampleController : MonoBehaviour
         {
             movement = _mainCameraTransform.TransformDirection(inputVector);
             movement.y = 0;
-            // Normalised, so the horizontal speed is 1 unit per second whatever the stick
-            // deflection. The character faces the move direction.
+            // Normalised and scaled, so the horizontal speed is MovementSpeed units per second
+            // whatever the stick deflection. The character faces the move direction.
             movement.Normalize();
             _transform.forward = movement;
+            movement *= MovementSpeed;
         }
 
         // Gravity is added as a fixed velocity each frame and does not build up over time.

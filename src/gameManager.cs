@@ -91,11 +91,6 @@ public partial class gameManager : MonoBehaviour {
 				monitorGameStatus();
 			}
 		}
-		else{
-			// Time.timeSinceLevelLoad keeps rising, so this overwrites the finish time stamped in
-			// monitorGameStatus every frame after the end; the clock keeps counting.
-			gameFinishTime=Time.timeSinceLevelLoad;
-		}
 
 		//the game clock
 		runGameClock ();

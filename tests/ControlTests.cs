@@ -23,11 +23,11 @@ public class ControlTests
     }
 
     [Fact]
-    public void CameraTurnsAQuarterAboutItsOwnUpAndFourWayControllerMovesOneWay()
+    public void CameraTurnsAQuarterAboutItsOwnUpAndFourWayControllerMovesTowardTheStickAsTheCameraSees()
     {
         camrotate turner = null;
         CustomJoystick.FourWayController mover = null;
-        Camera camera = Rig(Quaternion.Euler(90, 0, 0), () =>
+        Camera camera = Rig(Quaternion.Euler(45, 0, 0), () =>
         {
             turner = new GameObject("turner").AddComponent<camrotate>();
             mover = new GameObject("mover").AddComponent<CustomJoystick.FourWayController>();
@@ -37,15 +37,18 @@ public class ControlTests
         Assert.Equal(Vector3.zero, mover.transform.position);
         Host.Axis("Horizontal", 1f);
         Host.Frame();
-        Assert.Equal(-0.5f, mover.transform.position.x, 3);
+        Assert.Equal(0.5f, mover.transform.position.x, 3);
 
         Assert.Equal(1, PlayerPrefs.GetInt("camera"));
         turner.camrotation();
-        Assert.True(Quaternion.Angle(Quaternion.Euler(90, 0, 0) * Quaternion.Euler(0, 90, 0), camera.transform.localRotation) < 0.01f);
+        Assert.True(Quaternion.Angle(Quaternion.Euler(45, 0, 0) * Quaternion.Euler(0, 90, 0), camera.transform.localRotation) < 0.01f);
         Assert.Equal(0, PlayerPrefs.GetInt("camera"));
+        Host.Axis("Horizontal", 1f);
+        Host.Frame();
+        Assert.Equal(-0.5f, mover.transform.position.z, 3);
         mover.camrotation();
         turner.camrotation();
-        Assert.True(Quaternion.Angle(Quaternion.Euler(90, 0, 0) * Quaternion.Euler(0, 270, 0), camera.transform.localRotation) < 0.01f);
+        Assert.True(Quaternion.Angle(Quaternion.Euler(45, 0, 0) * Quaternion.Euler(0, 270, 0), camera.transform.localRotation) < 0.01f);
         Assert.Equal(1, PlayerPrefs.GetInt("camera"));
     }
 
@@ -81,7 +84,7 @@ public class ControlTests
         Assert.NotNull(hero.GetComponent<CharacterController>());
         Host.Axis("Horizontal", 0.5f);
         Host.Frame();
-        Assert.Equal(1f / 60, hero.transform.position.x, 4);
+        Assert.Equal(10f / 60, hero.transform.position.x, 4);
         Assert.Equal(-9.81f / 60, hero.transform.position.y, 4);
         Assert.Equal(1f, hero.transform.forward.x, 3);
     }

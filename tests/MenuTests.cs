@@ -149,6 +149,7 @@ public class MenuTests
         Host.Reset();
         PlayerPrefs.SetInt("SavedLevel3", 1);
         PlayerPrefs.SetInt("SavedLevel2", 2);
+        PlayerPrefs.SetInt("scene1:2", 1);
         MenuLevelLock locks = null;
         Host.Build(() =>
         {
@@ -161,7 +162,7 @@ public class MenuTests
         Assert.False(locks.level4Unlocked.activeSelf);
         Assert.True(locks.level3Unlocked.activeSelf);
         Assert.True(locks.level2Unlocked.activeSelf);
-        Assert.False(PlayerPrefs.HasKey("SavedLevel3"));
+        Assert.Equal(1, PlayerPrefs.GetInt("scene1:2"));
         Assert.True(PlayerPrefs.HasKey("scene4:20"));
         Assert.False(PlayerPrefs.HasKey("scene1:1"));
     }

@@ -11,11 +11,12 @@ public class PanelTests
         Play.Win();
         Assert.Equal(new Vector3(0, 5, 0), GameObject.Find("winPlane").transform.position);
         Assert.Equal("You Win", Play.Text("winLoseText"));
-        Assert.Equal("00 : 02", Play.Text("battleDuration"));
+        Assert.Equal("00 : 01", Play.Text("battleDuration"));
+        Assert.Equal("00 : 01", Play.Text("clock"));
         Assert.Equal("0", Play.Text("baseConqueredText"));
         Assert.Equal(PlayerPrefs.GetInt("userMoney").ToString(), Play.Text("moneyCollectedText"));
         Assert.InRange(PlayerPrefs.GetInt("userExperience"), 650, 999);
-        Assert.Equal(2f, PlayerPrefs.GetFloat("userRecord_Level_1_Campaign_1"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("userRecord_Level_1_Campaign_1"));
         Assert.Equal(2, PlayerPrefs.GetInt("playerLevelForCampaign_1"));
         Assert.Equal("Soldier [lvl 0]", Play.Text("currentRankText"));
         Assert.Equal("rank0", GameObject.Find("rankIcon").GetComponent<Renderer>().material.mainTexture.name);
@@ -44,7 +45,9 @@ public class PanelTests
         Assert.Equal(0, PlayerPrefs.GetInt("userMoney"));
 
         Program.Tap("__reloadLevel");
-        Host.Run(1.6f);
+        Host.Run(1f);
+        Assert.Equal(7.5f, GameObject.Find("nowLoading").transform.position.y);
+        Host.Run(0.6f);
         Assert.False(gameManager.GameIsFinished);
         Assert.Equal("levelOne-1", SceneManager.GetActiveScene().name);
     }
@@ -60,7 +63,7 @@ public class PanelTests
         Host.Run(2.4f);
         Assert.True(GameObject.Find("goldBadge").activeSelf);
         Assert.NotNull(GameObject.Find("particleFx(Clone)"));
-        Assert.Equal(2f, PlayerPrefs.GetFloat("userRecord_Level_1_Campaign_1"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("userRecord_Level_1_Campaign_1"));
         Assert.InRange(PlayerPrefs.GetInt("userMoney"), 220 + 100 + 200, 220 + 199 + 399);
 
         Play.Win("levelOne-10");
@@ -68,7 +71,7 @@ public class PanelTests
 
         Play.Win("levelTwo-3");
         Assert.Equal(4, PlayerPrefs.GetInt("playerLevelForCampaign_2"));
-        Assert.Equal(2f, PlayerPrefs.GetFloat("userRecord_Level_3_Campaign_2"));
+        Assert.Equal(1f, PlayerPrefs.GetFloat("userRecord_Level_3_Campaign_2"));
     }
 
     [Fact]
@@ -274,7 +277,7 @@ public class PanelTests
             follower = new GameObject("follower");
             follower.AddComponent<followTarget>().targetToFollow = target;
         });
-        Random.InitState(0);
+        Random.InitState(1);
         Host.Frame();
         Assert.False(far);
         Assert.True(near.transform.position.x < 5f);

@@ -42,17 +42,17 @@ namespace CustomJoystick
 
 			for (var i = 1; i < directionalVectors.Length; i++) {
 				float angleDifference = Vector3.Dot (inputVector, directionalVectors [i]);
-				// Keeps the direction with the lowest dot product. Example: input (1,0,0) gives 0,
-				// 0, 1 and -1, so left is chosen.
-				if (angleDifference < angleDifferenceMin) {
+				// Keeps the direction with the highest dot product, the one nearest the stick.
+				// Example: input (1,0,0) gives 0, 0, 1 and -1, so right is chosen.
+				if (angleDifference > angleDifferenceMin) {
 					directionalVectorMin = directionalVectors [i];
 					angleDifferenceMin = angleDifference;
 				}
 			}
 
-			// Converted into camera-local space, flattened and normalised, so the speed is a
-			// steady 30 units per second.
-			Vector3 translationVector = _mainCameraTransform.InverseTransformDirection (directionalVectorMin);
+			// Turned from the camera's space into the world, flattened and normalised, so the
+			// speed is a steady 30 units per second.
+			Vector3 translationVector = _mainCameraTransform.TransformDirection (directionalVectorMin);
 			translationVector.y = 0.0f;
 			translationVector.Normalize ();
 		

@@ -212,17 +212,18 @@ namespace UnityEngine
             objects.Remove(g);
         }
 
-        // A trigger's 2D box that starts to overlap another's sends OnTriggerEnter2D to both.
+        // Two 2D boxes, one of them a trigger, that start to overlap send OnTriggerEnter2D once to each.
         static void Triggers()
         {
             var colliders = objects.Where(g => g.inScene && g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
-            foreach (Collider2D a in colliders)
-                foreach (Collider2D b in colliders)
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    if (!a.isTrigger || a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
+                    Collider2D a = colliders[i], b = colliders[j];
+                    if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
                     now.Add((a, b));
-                    if (touching.Contains((a, b))) continue;
+                    if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
                     foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter2D", b);
                     foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter2D", a);
                 }

@@ -101,6 +101,7 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
+            if (forward.sqrMagnitude < 1e-10f) return identity;
             Vector3 f = forward.normalized, r = Vector3.Cross(upwards, f).normalized, u = Vector3.Cross(f, r);
             float trace = r.x + u.y + f.z;
             if (trace > 0f)
