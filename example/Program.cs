@@ -60,6 +60,7 @@ public static class Program
         foreach (baseManager place in UnityEngine.Object.FindObjectsOfType<baseManager>())
             Console.WriteLine("  " + place.name + " (" + place.baseAlliance + "): " + place.baseCurrentPopulation + " units");
         GameObject loading = GameObject.Find("nowLoading");
-        if (loading != null && loading.GetComponent<Renderer>().material.color.a > 0f) Console.WriteLine("  nowLoading: fading in, alpha " + Math.Min(1f, loading.GetComponent<Renderer>().material.color.a).ToString("0.00", CultureInfo.InvariantCulture));
+        float alpha = loading != null ? loading.GetComponent<Renderer>().material.color.a : 0f;
+        if (alpha > 0f) Console.WriteLine("  nowLoading: fading in, alpha " + Math.Min(1f, alpha).ToString("0.00", CultureInfo.InvariantCulture));
     }
 }

@@ -223,7 +223,7 @@ namespace UnityEngine
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!(a.isTrigger || b.isTrigger) || a.gameObject == b.gameObject || !a.Overlaps(b)) continue;
                     now.Add((a, b));
-                    if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
+                    if (touching.Contains((a, b))) continue;
                     foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter2D", b);
                     foreach (MonoBehaviour m in b.gameObject.components.OfType<MonoBehaviour>().ToList()) Call(m, "OnTriggerEnter2D", a);
                 }
