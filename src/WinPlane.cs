@@ -60,7 +60,7 @@ public partial class winPlane : MonoBehaviour {
 		if (isActiveToSlideIn) {
 						moveScanLine ();
 				}
-                if (Input.GetKeyDown(KeyCode.W))
+                if (Input.GetKeyDown(KeyCode.W) && slideFlag)
                 {
                     StartCoroutine(animateWinPlane(1));
                 }

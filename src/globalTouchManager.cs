@@ -42,12 +42,12 @@ public partial class globalTouchManager : MonoBehaviour {
 
 	IEnumerator touchManager()
 	{
-		// Touch fires on release, but mouse fires on press, so the two inputs act at different
-		// points of a click.
+		// Touch and mouse both act on release, so a touch that is also reported as a mouse click
+		// acts once.
 		if (Input.touches.Length >0 && Input.touches[0].phase == TouchPhase.Ended && tapEnabled) {
 			ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
 		} else
-		if (Input.GetMouseButtonDown (0) && tapEnabled) {
+		if (Input.GetMouseButtonUp (0) && tapEnabled) {
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		} else {
 			yield break;

@@ -29,9 +29,8 @@ public partial class hudManagaer : MonoBehaviour
 		Time.timeScale = 1;
 		pausePlane.SetActive (false);
 		AudioListener.volume = 1f;
-		// A missing key reads as 0, so sound starts off until the player turns it on once; only
-		// the stored values 1 and 0 change the flag.
-		if(PlayerPrefs.GetInt("soundEnabled") == 1){
+		// A missing key reads as 1, so sound is on until the player turns it off.
+		if(PlayerPrefs.GetInt("soundEnabled", 1) == 1){
 			soundEnable = true; 
 			musicPlayer.globalSoundPlayFlag = true;
 		}

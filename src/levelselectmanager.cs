@@ -43,10 +43,8 @@ public partial class levelselectmanager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
-			// GetKey is true every frame the key is held, so a held Escape starts several quit
-			// coroutines.
 			StartCoroutine(quitLevel ("menu"));
 		}
 	}

@@ -26,7 +26,7 @@ public partial class menuManager : MonoBehaviour
 
     void Update() 
     {
-        if(Input.GetKey(KeyCode.Escape))
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
             ReklamScript.InsterstitialGoster();
             StartCoroutine(quitLevel("quit"));

@@ -47,8 +47,12 @@ public class BattleTests
     {
         Play.Open(calm: true);
         baseManager home = Play.Base("__PlayerGround"), neutral = Play.Base("__Neutral");
+        // A finger goes down on the base, then lifts: one tap.
+        Host.Touch(Camera.main.WorldToScreenPoint(home.transform.position), TouchPhase.Began);
+        Host.Frame();
         Program.Tap("__PlayerGround");
         Assert.True(home.isHalfSelected);
+        Assert.False(home.isDoubleSelected);
         Assert.Equal(6, home.totalSelectedUnit);
         Assert.True(neutral.isHighlighted);
         Host.Frame();

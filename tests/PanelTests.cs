@@ -20,6 +20,10 @@ public class PanelTests
         Assert.Equal(2, PlayerPrefs.GetInt("playerLevelForCampaign_1"));
         Assert.Equal("Soldier [lvl 0]", Play.Text("currentRankText"));
         Assert.Equal("rank0", GameObject.Find("rankIcon").GetComponent<Renderer>().material.mainTexture.name);
+        int experience = PlayerPrefs.GetInt("userExperience");
+        Host.Key(KeyCode.W);
+        Host.Run(2f);
+        Assert.Equal(experience, PlayerPrefs.GetInt("userExperience"));
 
         string said = Play.Output(() =>
         {
@@ -138,11 +142,11 @@ public class PanelTests
     public void HudSavesTheSoundChoiceAndReplayRestoresIt()
     {
         Play.Open(calm: true);
-        Assert.False(hudManagaer.soundEnable);
-        Program.Tap("_sound");
         Assert.True(hudManagaer.soundEnable);
-        Assert.Equal(1, PlayerPrefs.GetInt("soundEnabled"));
-        Assert.False(AudioListener.pause);
+        Program.Tap("_sound");
+        Assert.False(hudManagaer.soundEnable);
+        Assert.Equal(0, PlayerPrefs.GetInt("soundEnabled"));
+        Assert.True(AudioListener.pause);
         Program.Tap("pauseBtn");
         Host.Frame();
         string said = Play.Output(() =>
@@ -153,8 +157,8 @@ public class PanelTests
         Assert.Contains("Interstitial ad shown", said);
         Assert.Equal(1f, Time.timeScale);
         Assert.NotNull(GameObject.Find("HUD"));
-        Assert.True(hudManagaer.soundEnable);
-        Assert.True(musicPlayer.globalSoundPlayFlag);
+        Assert.False(hudManagaer.soundEnable);
+        Assert.False(musicPlayer.globalSoundPlayFlag);
     }
 
     [Fact]

@@ -217,7 +217,7 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         static T Get<T>(string key) => values.TryGetValue(key, out object v) && v is T t ? t : default(T);
-        public static int GetInt(string key) => Get<int>(key);
+        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         public static float GetFloat(string key) => Get<float>(key);
         public static string GetString(string key) => Get<string>(key) ?? "";
         public static void SetInt(string key, int value) { values[key] = value; }
