@@ -216,8 +216,8 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        static T Get<T>(string key) => values.TryGetValue(key, out object v) && v is T t ? t : default(T);
-        public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+        static T Get<T>(string key, T fallback = default(T)) => values.TryGetValue(key, out object v) && v is T t ? t : fallback;
+        public static int GetInt(string key, int defaultValue = 0) => Get(key, defaultValue);
         public static float GetFloat(string key) => Get<float>(key);
         public static string GetString(string key) => Get<string>(key) ?? "";
         public static void SetInt(string key, int value) { values[key] = value; }
