@@ -32,7 +32,7 @@ public partial class FXCreator : MonoBehaviour {
 		if(Random.value > 0.5f)_toDest = new Vector3(15f, 0.6f, -3.5f);
 		else _toDest = new Vector3(-15f, 0.6f, -3f);		
 		
-		GameObject _cloudFX = (GameObject)Instantiate(cloudFX[0], _toDest, Quaternion.Euler(0f, 180f, 0f));
+		GameObject _cloudFX = Instantiate(cloudFX[0], _toDest, Quaternion.Euler(0f, 180f, 0f));
 		_cloudFX.name = "CloudFX";
 		
 		yield return new WaitForSeconds(cloudCreationDelay * 1.2f);		

@@ -319,7 +319,7 @@ public partial class baseManager : MonoBehaviour {
 		{
 			print("troops created");
 			
-			GameObject _troop = Instantiate(troops, this.transform.position, Quaternion.Euler(new Vector3(0f, 0f, 0f))) as GameObject;
+			GameObject _troop = Instantiate(troops, this.transform.position, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 			
 			// The target and source come from the shared touch manager, not from this base.
 			_troop.GetComponent<troopMover>().destination = globalTouchManager.objectTapped.transform;

@@ -28,7 +28,7 @@ public partial class globalTextMeshManager : MonoBehaviour {
 	{
 		startingPoint = transform.position;
 		// The text always starts at height 0.5 whatever the spawn height was.
-		startingPoint = new Vector3(startingPoint.x, (float)0.5, startingPoint.z);
+		startingPoint = new Vector3(startingPoint.x, 0.5f, startingPoint.z);
 
 		GetComponent<TextMesh> ().text= textOutput;
 		GetComponent<TextMesh> ().characterSize = startingSize;

@@ -63,7 +63,7 @@ public partial class globalTouchManager : MonoBehaviour {
 			{
 				print("Tapped base name: "+ objectTapped.name + " - " + Time.time);
 				selectionCircle.transform.position = objectTapped.transform.position - new Vector3(0,0.05f,0.35f);
-				selectionCircle.transform.localScale = new Vector3( objectTapped.transform.localScale.x* (float)1.3,selectionCircle.transform.localScale.y , objectTapped.transform.localScale.z* (float)0.6);
+				selectionCircle.transform.localScale = new Vector3( objectTapped.transform.localScale.x* 1.3f,selectionCircle.transform.localScale.y , objectTapped.transform.localScale.z* 0.6f);
 				selectionCircleTarget = objectTapped;
 			}
 			

@@ -64,8 +64,8 @@ public partial class hudManagaer : MonoBehaviour
 		// this frame.
 		StartCoroutine(touchManager());
 		
-		if(soundEnable)soundButton.GetComponent<Renderer>().material.mainTexture = (Texture)soundBtnTextures[0];
-		else soundButton.GetComponent<Renderer>().material.mainTexture = (Texture)soundBtnTextures[1];
+		if(soundEnable)soundButton.GetComponent<Renderer>().material.mainTexture = soundBtnTextures[0];
+		else soundButton.GetComponent<Renderer>().material.mainTexture = soundBtnTextures[1];
 		
 		if(Input.GetKeyDown(KeyCode.Escape))
 		{

@@ -17,7 +17,7 @@ public partial class levelselectmanager : MonoBehaviour {
 
 		// Resets the time scale and volume, since another scene may have left either changed.
 		Time.timeScale = 1;
-		AudioListener.volume =(float) 1;
+		AudioListener.volume = 1;
 
 		objectTapped = null;
 

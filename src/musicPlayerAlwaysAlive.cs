@@ -15,7 +15,7 @@ public partial class musicPlayerAlwaysAlive : MonoBehaviour
             initFirstInstance = true;
 
             GameObject newMusicPlayer;
-            newMusicPlayer      = Instantiate(musicPlayerObject, transform.position, transform.rotation) as GameObject;
+            newMusicPlayer      = Instantiate(musicPlayerObject, transform.position, transform.rotation);
             newMusicPlayer.name = "musicPlayerStatic";
             DontDestroyOnLoad(newMusicPlayer);
         }

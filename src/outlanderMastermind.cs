@@ -200,7 +200,7 @@ public partial class outlanderMastermind : MonoBehaviour
 				{
 					// Middle band sends about 71% of the source; e.g. 30 / 1.4 = 21.4, truncated
 					// to 21.
-					this.attackOrder((int)((float)sourcePopulation / 1.4f));
+					this.attackOrder((int)(sourcePopulation / 1.4f));
 				}
 				else if (sourcePopulation / targetPopulation >= 1 && sourcePopulation / targetPopulation < 2)
 				{
@@ -232,7 +232,7 @@ public partial class outlanderMastermind : MonoBehaviour
 		{
 			return;
 		}
-		GameObject troop = UnityEngine.Object.Instantiate<GameObject>(this.troops, this.choosedBaseForAction.transform.position, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
+		GameObject troop = Instantiate(this.troops, this.choosedBaseForAction.transform.position, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
 		troop.GetComponent<troopMover>().destination = this.destinationBaseToSalute.transform;
 		troop.GetComponent<troopMover>().startPoint = this.choosedBaseForAction.transform;
 		troop.GetComponent<troopMover>().troopAlliance = troopMover.troopSide.outlander;
@@ -287,7 +287,7 @@ public partial class outlanderMastermind : MonoBehaviour
 				minIndex = i;
 			}
 		}
-		return new Vector2((float)minValue, (float)minIndex);
+		return new Vector2(minValue, minIndex);
 	}
 
 	private Vector2 findMaxInArray(List<int> _populationArray)
@@ -303,7 +303,7 @@ public partial class outlanderMastermind : MonoBehaviour
 				maxIndex = i;
 			}
 		}
-		return new Vector2((float)maxValue, (float)maxIndex);
+		return new Vector2(maxValue, maxIndex);
 	}
 
 	private GameObject findObjectFromNodeID(int _nodeID)
