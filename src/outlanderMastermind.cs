@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 public partial class outlanderMastermind : MonoBehaviour
@@ -24,7 +23,6 @@ public partial class outlanderMastermind : MonoBehaviour
 		this.totalPlayerBase.Clear();
 		this.choosedBaseForActionsNeighbours.Clear();
 		this.choosedBaseForActionsNeighboursPopulation.Clear();
-		yield break;
 	}
 
 	private void Awake()
@@ -104,13 +102,9 @@ public partial class outlanderMastermind : MonoBehaviour
 		this.outlanderNeighboursNodeID.Clear();
 		this.outlanderNeighboursPopulation.Clear();
 		this.destinationBaseToSalute = null;
-		int[] neighbourNodeIDs = this.choosedBaseForActionsNeighboursNodeID;
-		int i = 0;
-		while (i < neighbourNodeIDs.Length)
+		foreach (int nodeID in this.choosedBaseForActionsNeighboursNodeID)
 		{
-			int nodeID = neighbourNodeIDs[i];
 			this.choosedBaseForActionsNeighbours.Add(this.findObjectFromNodeID(nodeID));
-			i++;
 		}
 		foreach (GameObject neighbour in this.choosedBaseForActionsNeighbours)
 		{
@@ -118,8 +112,7 @@ public partial class outlanderMastermind : MonoBehaviour
 		}
 		foreach (GameObject neighbour in this.choosedBaseForActionsNeighbours)
 		{
-			baseManager.baseSide baseAlliance = neighbour.GetComponent<baseManager>().baseAlliance;
-			switch (baseAlliance)
+			switch (neighbour.GetComponent<baseManager>().baseAlliance)
 			{
 			case baseManager.baseSide.neutral:
 				this.neutralNeighbours.Add(neighbour);
@@ -329,8 +322,7 @@ public partial class outlanderMastermind : MonoBehaviour
 		this.totalPlayerBase.Clear();
 		for (int i = 0; i < this.totalBasesInTheScene.Length; i++)
 		{
-			baseManager.baseSide baseAlliance = this.totalBasesInTheScene[i].GetComponent<baseManager>().baseAlliance;
-			switch (baseAlliance)
+			switch (this.totalBasesInTheScene[i].GetComponent<baseManager>().baseAlliance)
 			{
 			case baseManager.baseSide.neutral:
 				this.totalNeutralBase.Add(this.totalBasesInTheScene[i]);
@@ -396,7 +388,6 @@ public partial class outlanderMastermind : MonoBehaviour
 		{
 			this.canCheckGameStatus = true;
 		}
-		yield break;
 	}
 
 	private bool canCheckGameStatus;
