@@ -208,7 +208,7 @@ public partial class outlanderMastermind : MonoBehaviour
 						this.attackOrder(sourcePopulation);
 						return;
 					}
-					MonoBehaviour.print("I WANT TO WAIT ANOTHER TURN, for a better oppertunity ;)");
+					print("I WANT TO WAIT ANOTHER TURN, for a better oppertunity ;)");
 				}
 				return;
 			}
@@ -218,7 +218,7 @@ public partial class outlanderMastermind : MonoBehaviour
 
 	private void attackOrder(int _attackPower)
 	{
-		MonoBehaviour.print("Attack at (" + Time.time + ") with (" + _attackPower + ") Unit");
+		print("Attack at (" + Time.time + ") with (" + _attackPower + ") Unit");
 		// Nothing is spawned and no population is removed for zero power, though the attempt is
 		// still logged.
 		if (_attackPower == 0)
@@ -342,42 +342,25 @@ public partial class outlanderMastermind : MonoBehaviour
 
 	private void fullDebug()
 	{
-		MonoBehaviour.print("////*******************************************************////");
-		MonoBehaviour.print("Outlander AI reporting for duty:");
-		MonoBehaviour.print("Total Bases in the scene: " + this.totalBasesInTheScene.Length);
-		MonoBehaviour.print("Total Neutral Bases in the scene: " + this.totalNeutralBase.Count);
-		MonoBehaviour.print("Total Player Bases in the scene: " + this.totalPlayerBase.Count);
-		MonoBehaviour.print("Total Enemy Bases in the scene: " + this.totalEnemyBase.Count);
-		MonoBehaviour.print("Total Outlander Bases in the scene: " + this.totalOutlanderBase.Count);
-		MonoBehaviour.print(string.Concat(new object[]
-		{
-			"Base Selection for action: ",
-			this.choosedBaseForAction.name,
-			" And it has ",
-			this.choosedBaseForAction.GetComponent<baseManager>().baseCurrentPopulation,
-			" troop in it"
-		}));
-		MonoBehaviour.print("SelectedBase's Neighbours Are: ");
+		print("////*******************************************************////");
+		print("Outlander AI reporting for duty:");
+		print("Total Bases in the scene: " + this.totalBasesInTheScene.Length);
+		print("Total Neutral Bases in the scene: " + this.totalNeutralBase.Count);
+		print("Total Player Bases in the scene: " + this.totalPlayerBase.Count);
+		print("Total Enemy Bases in the scene: " + this.totalEnemyBase.Count);
+		print("Total Outlander Bases in the scene: " + this.totalOutlanderBase.Count);
+		print("Base Selection for action: " + this.choosedBaseForAction.name + " And it has " + this.choosedBaseForAction.GetComponent<baseManager>().baseCurrentPopulation + " troop in it");
+		print("SelectedBase's Neighbours Are: ");
 		foreach (GameObject neighbour in this.choosedBaseForActionsNeighbours)
 		{
-			MonoBehaviour.print(neighbour.name);
+			print(neighbour.name);
 		}
 		foreach (int population in this.choosedBaseForActionsNeighboursPopulation)
 		{
-			MonoBehaviour.print(population);
+			print(population);
 		}
-		MonoBehaviour.print(string.Concat(new string[]
-		{
-			"Minimums Are: ",
-			this.minimumNeutralPopulation.ToString(),
-			" - ",
-			this.minimumEnemyPopulation.ToString(),
-			" - ",
-			this.minimumPlayerPopulation.ToString(),
-			" - ",
-			this.minimumOutlanderPopulation.ToString()
-		}));
-		MonoBehaviour.print("AND THE POOR DESTINATION IS: " + this.destinationBaseToSalute);
+		print("Minimums Are: " + this.minimumNeutralPopulation + " - " + this.minimumEnemyPopulation + " - " + this.minimumPlayerPopulation + " - " + this.minimumOutlanderPopulation);
+		print("AND THE POOR DESTINATION IS: " + this.destinationBaseToSalute);
 	}
 
 	private IEnumerator activateRecheck()
