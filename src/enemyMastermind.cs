@@ -265,36 +265,36 @@ public partial class enemyMastermind : MonoBehaviour {
         foreach (int id in choosedBaseForActionsNeighboursNodeID) {
             choosedBaseForActionsNeighbours.Add(findObjectFromNodeID(id));           
         }      
-        foreach (GameObject chobani in choosedBaseForActionsNeighbours) {
-            choosedBaseForActionsNeighboursPopulation.Add(chobani.GetComponent<baseManager>().baseCurrentPopulation);
+        foreach (GameObject neighbour in choosedBaseForActionsNeighbours) {
+            choosedBaseForActionsNeighboursPopulation.Add(neighbour.GetComponent<baseManager>().baseCurrentPopulation);
         }
 
         //Split Neighbour Base to their types
-        foreach (GameObject chobani in choosedBaseForActionsNeighbours) {
-            if (chobani.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.neutral)
+        foreach (GameObject neighbour in choosedBaseForActionsNeighbours) {
+            if (neighbour.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.neutral)
             {
-                neutralNeighbours.Add (chobani);
-                neutralNeighboursPopulation.Add (chobani.GetComponent<baseManager>().baseCurrentPopulation);
-                neutralNeighboursNodeID.Add(chobani.GetComponent<baseManager>().nodeID);
+                neutralNeighbours.Add (neighbour);
+                neutralNeighboursPopulation.Add (neighbour.GetComponent<baseManager>().baseCurrentPopulation);
+                neutralNeighboursNodeID.Add(neighbour.GetComponent<baseManager>().nodeID);
             } 
-            else if (chobani.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.enemy)
+            else if (neighbour.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.enemy)
             {
-                enemyNeighbours.Add (chobani);
-                enemyNeighboursPopulation.Add (chobani.GetComponent<baseManager>().baseCurrentPopulation);
-                enemyNeighboursNodeID.Add(chobani.GetComponent<baseManager>().nodeID);
+                enemyNeighbours.Add (neighbour);
+                enemyNeighboursPopulation.Add (neighbour.GetComponent<baseManager>().baseCurrentPopulation);
+                enemyNeighboursNodeID.Add(neighbour.GetComponent<baseManager>().nodeID);
                 
             }
-            else if (chobani.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.outlander)
+            else if (neighbour.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.outlander)
             {
-                outlanderNeighbours.Add (chobani);
-                outlanderNeighboursPopulation.Add (chobani.GetComponent<baseManager>().baseCurrentPopulation);
-                outlanderNeighboursNodeID.Add(chobani.GetComponent<baseManager>().nodeID);
+                outlanderNeighbours.Add (neighbour);
+                outlanderNeighboursPopulation.Add (neighbour.GetComponent<baseManager>().baseCurrentPopulation);
+                outlanderNeighboursNodeID.Add(neighbour.GetComponent<baseManager>().nodeID);
             }
-            else if (chobani.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.captured)
+            else if (neighbour.GetComponent<baseManager>().baseAlliance == baseManager.baseSide.captured)
             {
-                playerNeighbours.Add (chobani);
-                playerNeighboursPopulation.Add (chobani.GetComponent<baseManager>().baseCurrentPopulation);
-                playerNeighboursNodeID.Add(chobani.GetComponent<baseManager>().nodeID);
+                playerNeighbours.Add (neighbour);
+                playerNeighboursPopulation.Add (neighbour.GetComponent<baseManager>().baseCurrentPopulation);
+                playerNeighboursNodeID.Add(neighbour.GetComponent<baseManager>().nodeID);
             }
            
 
@@ -520,15 +520,15 @@ public partial class enemyMastermind : MonoBehaviour {
             GameObject[] allTroops = GameObject.FindGameObjectsWithTag("Troop");
             List<GameObject> eachTroopList = new List<GameObject>();
             
-            foreach (GameObject chonsa in allTroops) {
-                if (chonsa.GetComponent<troopMover>().troopAlliance == troopMover.troopSide.enemy) {
-                    eachTroopList.Add(chonsa);
+            foreach (GameObject troop in allTroops) {
+                if (troop.GetComponent<troopMover>().troopAlliance == troopMover.troopSide.enemy) {
+                    eachTroopList.Add(troop);
                 }
             }
 
             if (eachTroopList.Count > 0) {
-                foreach (GameObject padungsak in eachTroopList) {
-                    totalUnitInAllBases += padungsak.GetComponent<troopMover>().troopPower;
+                foreach (GameObject enemyTroop in eachTroopList) {
+                    totalUnitInAllBases += enemyTroop.GetComponent<troopMover>().troopPower;
                 }
             }
         }
@@ -551,11 +551,11 @@ public partial class enemyMastermind : MonoBehaviour {
         print ("Selected base for action: " + choosedBaseForAction.name + " And it has " + choosedBaseForAction.GetComponent<baseManager>().baseCurrentPopulation + " troop in it");
         print ("Selected base's Neighbours Are: ");
 
-        foreach (GameObject chobani in choosedBaseForActionsNeighbours) {
-            print (chobani.name);
+        foreach (GameObject neighbour in choosedBaseForActionsNeighbours) {
+            print (neighbour.name);
         }   
-        foreach (int chobani in choosedBaseForActionsNeighboursPopulation) {
-            print (chobani);
+        foreach (int population in choosedBaseForActionsNeighboursPopulation) {
+            print (population);
         }    
         print ("Minimums Are: " + minimumNeutralPopulation + " - " + minimumEnemyPopulation + " - " + minimumPlayerPopulation);
         print ("AND THE POOR DESTINATION IS: " + destinationBaseToSalute);
