@@ -165,8 +165,7 @@ public partial class enemyMastermind : MonoBehaviour {
         Debug.Log("created backup enemy plane ID: " + waveID);       
         
 
-        Vector3 heighNess = new Vector3(0.0f, 1.0f, 0.0f);
-        GameObject plane = Instantiate (sirenPlane, heighNess, Quaternion.Euler(new Vector3(0, 0, 0))); 
+        Instantiate (sirenPlane, new Vector3(0.0f, 1.0f, 0.0f), Quaternion.Euler(new Vector3(0, 0, 0))); 
 
         //Cirle thing
         GameObject[] bases = GameObject.FindGameObjectsWithTag("Base");
