@@ -79,15 +79,15 @@ public partial class winPlane : MonoBehaviour {
 								ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 						}
 						if(Physics.Raycast(ray, out hitInfo)){
-								GameObject tappedIndex = hitInfo.transform.gameObject;
-				                string objectToCheck = tappedIndex.name;
+								GameObject tappedObject = hitInfo.transform.gameObject;
+				                string objectToCheck = tappedObject.name;
 				                if(objectToCheck != null){
 				                        switch(objectToCheck){
-				                                case(("__nextLevel")):
+				                                case "__nextLevel":
 				                                        // Raised before the wait so that frames during the
 				                                        // 1.5 s delay start no second load.
 				                                        loadTapFlag = true;
-				                                        tappedIndex.transform.localScale = new Vector3(3.75f, 0.001f, 1.55f);
+				                                        tappedObject.transform.localScale = new Vector3(3.75f, 0.001f, 1.55f);
 				                                        nowLoading.canFade = true;
 				                                        playSfx(tapOpen);
 				                                        // Leaves time for the tap sound and the half-second
@@ -97,18 +97,18 @@ public partial class winPlane : MonoBehaviour {
                                                         ReklamScript.InsterstitialGoster();
 				                                        Application.LoadLevel(campaignMenuToLoad);
 				                                        break;
-				                                case(("__reloadLevel")):
+				                                case "__reloadLevel":
 				                                        loadTapFlag = true;
-				                                        tappedIndex.transform.localScale = new Vector3(3.75f, 0.001f, 1.55f);
+				                                        tappedObject.transform.localScale = new Vector3(3.75f, 0.001f, 1.55f);
 				                                        nowLoading.canFade = true;
 				                                        playSfx(tapOpen);
 				                                        yield return new WaitForSeconds(1.5f);
                                                         ReklamScript.InsterstitialGoster();
 				                                        Application.LoadLevel( Application.loadedLevelName );
 				                                        break;
-				                                case(("__backToMenu")):
+				                                case "__backToMenu":
 				                                        loadTapFlag = true;
-				                                        tappedIndex.transform.localScale = new Vector3(3.75f, 0.001f, 1.55f);
+				                                        tappedObject.transform.localScale = new Vector3(3.75f, 0.001f, 1.55f);
 				                                        nowLoading.canFade = true;
 				                                        playSfx(tapOpen);
 				                                        yield return new WaitForSeconds(1.5f);
