@@ -163,7 +163,7 @@ public partial class winPlane : MonoBehaviour {
 			// Rounded up to whole seconds. For example, 125.2 s becomes 126 and shows "02 : 06".
 			float sureliSavasZamani = Mathf.CeilToInt(gameManager.gameFinishTime);
 			string sureliSavasDakika = string.Format("{0:00} : {1:00}", Mathf.FloorToInt(sureliSavasZamani / 60), sureliSavasZamani % 60);
-			battleDuration.GetComponent<TextMesh>().text = sureliSavasDakika.ToString();
+			battleDuration.GetComponent<TextMesh>().text = sureliSavasDakika;
 			unitDestroyedText.GetComponent<TextMesh>().text = gameManager.unitDestroyed.ToString();
 			unitLostText.GetComponent<TextMesh>().text = gameManager.unitLost.ToString();
 			baseConqueredText.GetComponent<TextMesh>().text = gameManager.baseCaptured.ToString();
@@ -203,15 +203,14 @@ public partial class winPlane : MonoBehaviour {
 							print("currentCampaignID is: " + currentCampaignID);	}
 						// A stored 0 means no record yet, so any time replaces it.
 						float fetchLocalTime = PlayerPrefs.GetFloat("userRecord_Level_"+convertToInt(Application.loadedLevelName)+"_Campaign_"+currentCampaignID);
-						float widerCampaingTime = sureliSavasZamani;
-						if(fetchLocalTime == 0 || widerCampaingTime < fetchLocalTime){
-							PlayerPrefs.SetFloat("userRecord_Level_"+convertToInt(Application.loadedLevelName)+"_Campaign_"+currentCampaignID, widerCampaingTime);
+						if(fetchLocalTime == 0 || sureliSavasZamani < fetchLocalTime){
+							PlayerPrefs.SetFloat("userRecord_Level_"+convertToInt(Application.loadedLevelName)+"_Campaign_"+currentCampaignID, sureliSavasZamani);
 							moneyCollected += Random.Range(100, 200);
 							experienceGained += Random.Range(50, 200);
 						}
 						// An unset gold time reads 0, so a battle of one second or more gets no
 						// badge.
-						if(widerCampaingTime <= PlayerPrefs.GetInt("tmpLevelGoldTime")){
+						if(sureliSavasZamani <= PlayerPrefs.GetInt("tmpLevelGoldTime")){
 						    moneyCollected += Random.Range(200, 400);
 						    experienceGained += Random.Range(150, 300);
 							StartCoroutine(animateGoldBadge(transform.localPosition, transform.eulerAngles.y, transform.localScale));
