@@ -37,22 +37,22 @@ namespace CustomJoystick
 			if (inputVector.sqrMagnitude < 0.1f) {
 				return;
 			}
-			Vector3 directionalVectorMin = directionalVectors [0];
-			float angleDifferenceMin = Vector3.Dot (inputVector, directionalVectorMin);
+			Vector3 directionalVectorMax = directionalVectors [0];
+			float dotProductMax = Vector3.Dot (inputVector, directionalVectorMax);
 
 			for (var i = 1; i < directionalVectors.Length; i++) {
-				float angleDifference = Vector3.Dot (inputVector, directionalVectors [i]);
+				float dotProduct = Vector3.Dot (inputVector, directionalVectors [i]);
 				// Keeps the direction with the highest dot product, the one nearest the stick.
 				// Example: input (1,0,0) gives 0, 0, 1 and -1, so right is chosen.
-				if (angleDifference > angleDifferenceMin) {
-					directionalVectorMin = directionalVectors [i];
-					angleDifferenceMin = angleDifference;
+				if (dotProduct > dotProductMax) {
+					directionalVectorMax = directionalVectors [i];
+					dotProductMax = dotProduct;
 				}
 			}
 
 			// Turned from the camera's space into the world, flattened and normalised, so the
 			// speed is a steady 30 units per second.
-			Vector3 translationVector = _mainCameraTransform.TransformDirection (directionalVectorMin);
+			Vector3 translationVector = _mainCameraTransform.TransformDirection (directionalVectorMax);
 			translationVector.y = 0.0f;
 			translationVector.Normalize ();
 		
